@@ -66,7 +66,7 @@ namespace UnityEngine
       Component component = (Component)Activator.CreateInstance(type);
       component.gameObject = this;
       components.Add(component);
-      type.GetMethod("Awake", AnyInstance)?.Invoke(component, null);
+      component.Send("Awake");
       return component;
     }
 
@@ -93,6 +93,12 @@ namespace UnityEngine
     public Transform transform => gameObject.transform;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+    /// <summary>
+    /// Calls the component's own method of that name, public or private, where it has one, as the
+    /// engine calls Awake, Start and Update.
+    /// </summary>
+    internal void Send(string method) => GetType().GetMethod(method, AnyInstance)?.Invoke(this, null);
   }
 
   public class Behaviour : Component
@@ -131,11 +137,11 @@ namespace UnityEngine
       foreach (MonoBehaviour behaviour in behaviours.Where(b => b.enabled && !b.started))
       {
         behaviour.started = true;
-        behaviour.GetType().GetMethod("Start", Object.AnyInstance)?.Invoke(behaviour, null);
+        behaviour.Send("Start");
       }
       foreach (MonoBehaviour behaviour in behaviours.Where(b => b.enabled))
       {
-        behaviour.GetType().GetMethod("Update", Object.AnyInstance)?.Invoke(behaviour, null);
+        behaviour.Send("Update");
       }
       foreach (IEnumerator routine in coroutines.ToList())
       {
