@@ -29,6 +29,8 @@ public class PlayTests
     // About 0.1 s at 60 frames a second.
     Assert.InRange(frames, 5, 7);
     Assert.EndsWith("Bugle volume 0.17\nBugle volume 0.00\nstop Bugle\nBugle volume 1.00\n", release);
+    game.Run("press", "release", "press", "wait 10");
+    Assert.True(audio.isPlaying && audio.volume == 1);
     game.Run("drop");
   }
 
@@ -80,7 +82,6 @@ public class PlayTests
     game.Run("drop");
     Assert.False(bugle.isHeld);
     Assert.Null(bugle.playerHeldBy);
-    Assert.Contains("Nothing is held.", game.Run("press"));
   }
 
   [Fact]

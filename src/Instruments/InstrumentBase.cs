@@ -16,6 +16,7 @@ namespace MusicalInstruments.Instruments
     public float pitch;
     public bool canPlayDifferentNotes;
     public bool canHoldNotes;
+    private int notesPlayed;
 
     public override void ItemActivate(bool used, bool buttonDown = true)
     {
@@ -51,6 +52,7 @@ namespace MusicalInstruments.Instruments
 
       if (canHoldNotes)
       {
+        notesPlayed++;
         instrumentAudio.Play();
         WalkieTalkie.TransmitOneShotAudio(instrumentAudio, instrumentSound);
         RoundManager.Instance.PlayAudibleNoise(base.transform.position, 10f, 0.5f);
@@ -68,12 +70,16 @@ namespace MusicalInstruments.Instruments
     public IEnumerator StopAudio()
     {
       float startVolume = instrumentAudio.volume;
-      while (instrumentAudio.volume > 0)
+      int note = notesPlayed;
+      while (instrumentAudio.volume > 0 && note == notesPlayed)
       {
         instrumentAudio.volume -= startVolume * Time.deltaTime / 0.1f;
         yield return null;
       }
-      instrumentAudio.Stop();
+      if (note == notesPlayed)
+      {
+        instrumentAudio.Stop();
+      }
       instrumentAudio.volume = startVolume;
     }
 
