@@ -6,9 +6,6 @@ namespace Unity.Netcode
 {
   public class NetworkBehaviour : MonoBehaviour
   {
-    protected virtual void __initializeVariables()
-    {
-    }
   }
 }
 

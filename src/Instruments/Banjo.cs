@@ -151,7 +151,5 @@ namespace MusicalInstruments.Instruments
     InstrumentBase instrument;
     private bool isMordhauGripEnabled = false;
     Item myItemProperties;
-
-    protected override void __initializeVariables() { base.__initializeVariables(); }
   }
 }
